@@ -38,9 +38,8 @@ namespace ProtocolMonitorService
         }
         protected override void OnStart(string[] args)
         {
-            // The relative path resolves against the process working directory, not the executable
-            // folder.
-            monitor = new ProtocolMonitor("..\\cfg\\ServiceMonitor");
+            // The path resolves against the executable's folder, not the working directory.
+            monitor = new ProtocolMonitor(System.IO.Path.GetDirectoryName(GetType().Assembly.Location) + "\\..\\cfg\\ServiceMonitor");
             writeInfo("PTE DNA Monitor Start");
             // Publish the monitor's process before the thread starts so readers see it set.
             SystemProcesses.systemProcess = monitor.process;
