@@ -43,9 +43,8 @@ namespace ProtocolMonitorService
             writeInfo("PTE DNA Monitor Start");
             // Publish the monitor's process before the thread starts so readers see it set.
             SystemProcesses.systemProcess = monitor.process;
-            ThreadStart thread = new ThreadStart(monitor.runService);
-            Thread process = new Thread(thread);
-            process.Start();
+            Thread thread = new Thread(monitor.runService);
+            thread.Start();
         }
         protected override void OnStop()
         {
